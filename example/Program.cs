@@ -168,6 +168,12 @@ public static class Game
 		return g;
 	}
 	
+	static GameObject Slides (GameObject g, float x, float y)
+	{
+		g.AddComponent<TransitionElement>().OffScreenOffset = new Vector3(x, y);
+		return g;
+	}
+	
 	static GameObject Joint (string name, GameObject body, float x, float y)
 	{
 		GameObject g = Make(name, body, x, y);
@@ -193,9 +199,9 @@ public static class Game
 		return foot;
 	}
 	
-	static LoveHandle Handle (string name, GameObject panel, float y, float minimum, float maximum, Camera camera)
+	static LoveHandle Handle (string name, GameObject board, float y, float minimum, float maximum, Camera camera)
 	{
-		GameObject g = Make(name, panel, 0, y);
+		GameObject g = Make(name, board, 0, y);
 		g.AddComponent<BoxCollider>();
 		LoveHandle handle = g.AddComponent<LoveHandle>();
 		handle.UICamera = camera;
@@ -248,12 +254,13 @@ public static class Game
 		AudioButton audioButton = Button("AudioButton", ui, 6, 3).AddComponent<AudioButton>();
 		audioButton.ActiveMaterial = Named<Material>("AudioOn");
 		audioButton.InActiveMaterial = Named<Material>("AudioOff");
-		GameObject settings = Button("SettingsButton", ui, 6, 2);
+		GameObject settings = Slides(Button("SettingsButton", ui, 6, 2), 4, 0);
 		ActivateControlPanel activateControlPanel = settings.AddComponent<ActivateControlPanel>();
 		
 		player.Title = Make("Title", ui, 0, 1);
-		Make("TitleText", player.Title, 0, 0).AddComponent<Renderer>().material = Named<Material>("Title");
-		GameObject subTitleObject = Make("SubTitle", player.Title, -5, -1);
+		player.Title.AddComponent<Title>();
+		Slides(Make("TitleText", player.Title, 0, 0), 0, 6).AddComponent<Renderer>().material = Named<Material>("Title");
+		GameObject subTitleObject = Slides(Make("SubTitle", player.Title, -5, -1), 0, 6);
 		SubTitle subTitle = subTitleObject.AddComponent<SubTitle>();
 		subTitle.HundredsDigit = MakeDigit("Hundreds", subTitleObject, 4.1f);
 		subTitle.TensDigit = MakeDigit("Tens", subTitleObject, 4.7f);
@@ -269,24 +276,27 @@ public static class Game
 		GameObject panel = Make("ControlPanel", uiCamera, 0, 0);
 		panel.AddComponent<SettingsScreen>();
 		panel.AddComponent<AspectRatioControlPanel>();
-		player.FrontHipHandle = Handle("FrontHipHandle", panel, 2, -90, 90, camera);
-		player.FrontKneeHandle = Handle("FrontKneeHandle", panel, 1.5f, -180, 180, camera);
-		player.FrontFootHandle = Handle("FrontFootHandle", panel, 1, -90, 90, camera);
-		player.FrontForceHandle = Handle("FrontForceHandle", panel, 0.5f, 0, 100, camera);
-		player.RearHipHandle = Handle("RearHipHandle", panel, 0, -90, 90, camera);
-		player.RearKneeHandle = Handle("RearKneeHandle", panel, -0.5f, -180, 180, camera);
-		player.RearFootHandle = Handle("RearFootHandle", panel, -1, -90, 90, camera);
-		player.RearForceHandle = Handle("RearForceHandle", panel, -1.5f, 0, 100, camera);
+		// The handles and buttons slide in and out on one board.
+		GameObject board = Slides(Make("Board", panel, 0, 0), 0, -8);
+		player.FrontHipHandle = Handle("FrontHipHandle", board, 2, -90, 90, camera);
+		player.FrontKneeHandle = Handle("FrontKneeHandle", board, 1.5f, -180, 180, camera);
+		player.FrontFootHandle = Handle("FrontFootHandle", board, 1, -90, 90, camera);
+		player.FrontForceHandle = Handle("FrontForceHandle", board, 0.5f, 0, 100, camera);
+		player.RearHipHandle = Handle("RearHipHandle", board, 0, -90, 90, camera);
+		player.RearKneeHandle = Handle("RearKneeHandle", board, -0.5f, -180, 180, camera);
+		player.RearFootHandle = Handle("RearFootHandle", board, -1, -90, 90, camera);
+		player.RearForceHandle = Handle("RearForceHandle", board, -1.5f, 0, 100, camera);
 		panel.SetActive(false);
 		
 		GameObject gameOver = Make("GameOver", uiCamera, 0, 0);
 		gameOver.AddComponent<GameOver>();
-		GameObject restart = Button("Restart", gameOver, 0, 0);
+		GameObject restart = Slides(Button("Restart", gameOver, 0, 0), 0, -8);
 		restart.AddComponent<Animation>().clip = Named<AnimationClip>("Spin");
 		restart.AddComponent<Restart>();
 		foreach (ShareButton.ShareStatus service in new[] { ShareButton.ShareStatus.Facebook, ShareButton.ShareStatus.Twitter })
 		{
-			ShareButton share = Button(service.ToString(), gameOver, service == ShareButton.ShareStatus.Facebook ? -2 : 2, -1.5f).AddComponent<ShareButton>();
+			GameObject button = Slides(Button(service.ToString(), gameOver, service == ShareButton.ShareStatus.Facebook ? -2 : 2, -1.5f), 0, -8);
+			ShareButton share = button.AddComponent<ShareButton>();
 			share.ShareService = service;
 			share.Image = Named<Texture2D>("Screenshot");
 		}

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The settings button. A click opens the control panel, or closes it and saves the handle values.
-/// While the panel is open the body is kinematic, so taps don't walk and rocket thrust pauses.
+/// While the panel is open the body is kinematic, so taps don't walk and rocket thrust pauses. The
+/// first step sends the button off screen for the rest of the run.
 /// </summary>
 public class ActivateControlPanel : MonoBehaviour
 {
@@ -43,5 +44,10 @@ public class ActivateControlPanel : MonoBehaviour
 			Player.SaveData();
 			SettingsScreen.SendMessage("BroadcastTransitionOut");
 		}
+	}
+	
+	void TransitionOutButton ()
+	{
+		SendMessage("TriggerTransitionOut");
 	}
 }

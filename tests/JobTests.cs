@@ -75,6 +75,9 @@ public class JobTests
 		Assert.Equal(4.7, GameObject.Find("Thousand").transform.localPosition.x, 3);
 		Assert.Equal(6.5, GameObject.Find("Ones").transform.localPosition.x, 3);
 		Assert.Equal(-6.2, GameObject.Find("SubTitle").transform.localPosition.x, 3);
+		Play("click Walkway", "wait 0.3");
+		Assert.Equal(-6.2, GameObject.Find("SubTitle").transform.localPosition.x, 3);
+		Assert.True(GameObject.Find("SubTitle").transform.localPosition.y > -1);
 	}
 	
 	[Theory]
@@ -111,9 +114,12 @@ public class JobTests
 		Assert.Equal(new[] { 0f, 0f }, Targets("RightHip", "Tail"));
 		Play("click Walkway");
 		Assert.Equal(new[] { -80f, 160f, 25f, 5f, -50f }, Targets("RightHip", "RightKnee", "LeftHip", "LeftKnee", "Tail"));
+		Assert.True(GameObject.Find("TitleText").transform.localPosition.y > 0);
+		Assert.True(GameObject.Find("SettingsButton").transform.localPosition.x > 6);
 		Assert.Equal(0.01f, GameObject.Find("RightFoot").collider.material.staticFriction);
-		Play("wait 0.5");
+		Play("wait 0.6");
 		Assert.Equal(1f, GameObject.Find("RightFoot").collider.material.staticFriction);
+		Assert.Null(GameObject.Find("Title"));
 		Play("click Walkway");
 		Assert.Equal(new[] { 25f, -80f, 20f }, Targets("RightHip", "LeftHip", "Tail"));
 		Assert.Equal(0.01f, GameObject.Find("LeftFoot").collider.material.staticFriction);
@@ -151,11 +157,13 @@ public class JobTests
 		Assert.Equal("BackHome", Get<AudioSource>("Music").clip.name);
 		Assert.Equal(7, PlayerPrefs.GetFloat("BestDistance"));
 		Assert.Null(Get<FixedJoint>("Whale"));
+		Assert.True(GameObject.Find("Restart").transform.localPosition.y < -7);
 		Assert.All(Get<SpermWhale>("Whale").GetComponents<BoxCollider>(), collider => Assert.True(collider.enabled));
 		Play("wait 3.4");
 		Assert.False(Get<Animation>("Restart").isPlaying);
 		Play("wait 0.2");
 		Assert.True(Get<Animation>("Restart").isPlaying);
+		Assert.Equal(0, GameObject.Find("Restart").transform.localPosition.y);
 	}
 	
 	[Fact]

@@ -286,6 +286,18 @@ public static class Game
 		player.RearKneeHandle = Handle("RearKneeHandle", board, -0.5f, -180, 180, camera);
 		player.RearFootHandle = Handle("RearFootHandle", board, -1, -90, 90, camera);
 		player.RearForceHandle = Handle("RearForceHandle", board, -1.5f, 0, 100, camera);
+		for (int preset = 0; preset < 3; preset++)
+		{
+			PresetButton presetButton = Button("Preset" + preset, board, preset - 3, -2.5f).AddComponent<PresetButton>();
+			presetButton.Preset = preset;
+			presetButton.Player = player;
+			presetButton.ActiveMaterial = Named<Material>("Preset" + preset + "On");
+			presetButton.InActiveMaterial = Named<Material>("Preset" + preset + "Off");
+		}
+		AlternateButton alternateButton = Button("AlternateButton", board, 1, -2.5f).AddComponent<AlternateButton>();
+		alternateButton.Player = player;
+		alternateButton.ActiveMaterial = Named<Material>("AlternateOn");
+		alternateButton.InActiveMaterial = Named<Material>("AlternateOff");
 		panel.SetActive(false);
 		
 		GameObject gameOver = Make("GameOver", uiCamera, 0, 0);
@@ -334,6 +346,9 @@ public static class Game
 		RocketBootsProp prop = pickup.AddComponent<RocketBootsProp>();
 		prop.RightFoot = player.RightFoot;
 		prop.LeftFoot = player.LeftFoot;
+		GameObject finishLine = Make("FinishLine", null, 100, 0);
+		finishLine.AddComponent<BoxCollider>();
+		finishLine.AddComponent<FinishLine>().SpermWhale = whaleObject;
 		
 		GameObject music = Make("Music", null, 0, 0);
 		music.AddComponent<AudioSource>();

@@ -140,6 +140,25 @@ public class JobTests
 	}
 	
 	[Fact]
+	public void PresetButtonsKeepEachPresetsValuesAndAlternationHoldsAfterAReload ()
+	{
+		Game.Start(1920, 1080);
+		Play("click SettingsButton", "drag FrontHipHandle 3", "click Preset1");
+		Assert.Equal(90, PlayerPrefs.GetFloat("FrontHipAngle0"));
+		Assert.Equal(-80, Get<LoveHandle>("FrontHipHandle").Value);
+		Assert.Equal("Preset0Off", Get<Renderer>("Preset0").material.name);
+		Assert.Equal("Preset1On", Get<Renderer>("Preset1").material.name);
+		Play("click AlternateButton", "click SettingsButton", "key R", "click SettingsButton");
+		Assert.Equal("Preset1On", Get<Renderer>("Preset1").material.name);
+		Assert.Equal("AlternateOff", Get<Renderer>("AlternateButton").material.name);
+		Play("click SettingsButton", "click Walkway");
+		Assert.Equal(new[] { -80f, -80f }, Targets("RightHip", "LeftHip"));
+		Play("key R", "click SettingsButton", "click Preset0");
+		Assert.Equal(90, Get<LoveHandle>("FrontHipHandle").Value);
+		Assert.Equal("AlternateOn", Get<Renderer>("AlternateButton").material.name);
+	}
+	
+	[Fact]
 	public void InterfaceShowsTheDistanceAndTheBest ()
 	{
 		Game.Start(1920, 1080);
@@ -164,6 +183,19 @@ public class JobTests
 		Play("wait 0.2");
 		Assert.True(Get<Animation>("Restart").isPlaying);
 		Assert.Equal(0, GameObject.Find("Restart").transform.localPosition.y);
+	}
+	
+	[Fact]
+	public void FinishLineWinsAtItsDistanceAndOnlyTheNextCollisionDropsTheBody ()
+	{
+		Game.Start(1920, 1080);
+		Play("move Whale 103", "enter FinishLine", "hit Whale", "hit Whale", "wait 0.2");
+		Assert.Equal("100.00m", Get<TextMesh>("Distance").text);
+		Assert.Equal(100, PlayerPrefs.GetFloat("BestDistance"));
+		Assert.Null(Get<FixedJoint>("Whale"));
+		Assert.All(Get<SpermWhale>("Whale").GetComponents<BoxCollider>(), collider => Assert.True(collider.enabled));
+		Assert.Equal(1, Get<Rigidbody>("Whale").addedForce.y);
+		Assert.Null(GameObject.Find("GameOver"));
 	}
 	
 	[Fact]

@@ -131,6 +131,7 @@ public static class Game
 			return;
 		}
 		Console.WriteLine(indent + g.name + " " + t.position
+			+ (g.GetComponent<Camera>() is Camera view ? " size " + view.orthographicSize : "")
 			+ (g.GetComponent<TextMesh>() is TextMesh text ? " text " + text.text : "")
 			+ (g.GetComponent<Renderer>() is Renderer renderer ? " material " + renderer.material?.name : "")
 			+ (g.GetComponent<MeshFilter>() is MeshFilter filter ? " mesh " + filter.mesh?.name : "")

@@ -149,7 +149,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.SendMouseEvents();
-			var behaviours = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray();
+			var behaviours = Object.FindObjectsOfType<MonoBehaviour>();
 			foreach (var b in behaviours.Where(b => !b.started && b.IsRunning))
 			{
 				b.started = true;

@@ -25,9 +25,13 @@ public class RocketBoots : MonoBehaviour
 	
 	void ActivateRocketBoots ()
 	{
-		// The current mesh and material are kept so DeactivateRocketBoots can restore them.
-		previousMesh = meshFilter.mesh;
-		previousMaterial = renderer.material;
+		// The current mesh and material are kept so DeactivateRocketBoots can restore them;
+		// while the boots are already on, the ones kept are left as they are.
+		if (!isRocketing)
+		{
+			previousMesh = meshFilter.mesh;
+			previousMaterial = renderer.material;
+		}
 		meshFilter.mesh = RocketBootMesh;
 		renderer.material = RocketMaterial;
 		RocketFlames.SetActive(true);
@@ -50,8 +54,9 @@ public class RocketBoots : MonoBehaviour
 		if (isRocketing && !ActivateControlPanel.IsActive)
 		{
 			timer += Time.deltaTime;
-			// Force is added once per frame, so the total push depends on frame rate.
-			rigidbody.AddRelativeForce(0, 30, 0);
+			// Force is scaled by the frame's share of a physics step, so the total push does not
+			// depend on frame rate.
+			rigidbody.AddRelativeForce(0, 30 * Time.deltaTime / Time.fixedDeltaTime, 0);
 			
 			if (timer > Duration)
 			{

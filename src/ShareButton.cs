@@ -22,29 +22,28 @@ public class ShareButton : MonoBehaviour {
 		animator.SetTrigger ("ButtonPress");
 
 		int numOfAttempts = PlayerPrefs.GetInt("Attempts", 0);
-		int firstNum = numOfAttempts % 10;
-		int secondNum = Mathf.FloorToInt((numOfAttempts % 100) / 10);
-		int thirdNum = Mathf.FloorToInt((numOfAttempts % 1000) / 100);
+		int ones = numOfAttempts % 10;
+		int tens = (numOfAttempts % 100) / 10;
 		
-		string attempt;
+		string suffix;
 		// Tens digit 1 covers 11-13, which take "th" despite their last digit; for example 112
 		// gives "112th" but 122 gives "122nd".
-		if (secondNum == 1)
-			attempt = "th";
-		else if (firstNum == 1)
-			attempt = "st";
-		else if (firstNum == 2)
-			attempt = "nd";
-		else if (firstNum == 3)
-			attempt = "rd";
+		if (tens == 1)
+			suffix = "th";
+		else if (ones == 1)
+			suffix = "st";
+		else if (ones == 2)
+			suffix = "nd";
+		else if (ones == 3)
+			suffix = "rd";
 		else
-			attempt = "th";
+			suffix = "th";
 
 		// Always two decimals, so 12.5 shows as "12.50m"; 0 is used when no best distance is
 		// stored.
 		string distance = PlayerPrefs.GetFloat("BestDistance", 0).ToString("0.00") + "m";
 		
-		string message = "Playing #iTrousers and on the " + numOfAttempts + attempt + " attempt! Best distance travelled is " + distance + ". Available on a mobile device near you!";
+		string message = "Playing #iTrousers and on the " + numOfAttempts + suffix + " attempt! Best distance travelled is " + distance + ". Available on a mobile device near you!";
 		switch (ShareService)
 		{
 		case ShareStatus.Facebook:

@@ -40,11 +40,11 @@ public class SubTitle : MonoBehaviour
 		// Integer division already truncates, e.g. 1234 gives ones 4, tens 3, hundreds 2,
 		// thousands 1. Above 999999 the count wraps on the display.
 		int ones = attempts % 10;
-		int tens = Mathf.FloorToInt((attempts % 100) / 10);
-		int hundreds = Mathf.FloorToInt((attempts % 1000) / 100);
-        int thousands = Mathf.FloorToInt((attempts % 10000) / 1000);
-        int tenThousands = Mathf.FloorToInt((attempts % 100000) / 10000);
-        int hundredThousands = Mathf.FloorToInt((attempts % 1000000) / 100000);
+		int tens = (attempts % 100) / 10;
+		int hundreds = (attempts % 1000) / 100;
+        int thousands = (attempts % 10000) / 1000;
+        int tenThousands = (attempts % 100000) / 10000;
+        int hundredThousands = (attempts % 1000000) / 100000;
 		
 		OnesDigit.EnableDigit(ones);
 		TensDigit.EnableDigit(tens);

@@ -32,7 +32,6 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public static int FloorToInt (float f) => (int)Math.Floor(f);
 		public static float Clamp (float value, float min, float max) => Math.Max(min, Math.Min(max, value));
 	}
 

@@ -16,9 +16,9 @@ public class PreviousDistanceMarker : MonoBehaviour
 		// previous 8, best 10 puts it at x = 8.
 		if (previousDistance < bestDistance - 1)
 		{
-			Vector3 localPosition = transform.position;
-			localPosition.x = previousDistance;
-			transform.position = localPosition;
+			Vector3 position = transform.position;
+			position.x = previousDistance;
+			transform.position = position;
 			
 			textMesh.text = previousDistance.ToString("0.00") + "m";
 		}
